@@ -1,0 +1,12 @@
+namespace AtomicMapper
+{
+    /// <summary>
+    /// Platform hook for external storage; each platform supplies its own implementation.
+    /// </summary>
+    public interface IExternalStorage
+    {
+        string GetPath();
+        string GetFullPath(int filename);
+        void Mediawrite();
+    }
+}

@@ -1,0 +1,20 @@
+using System.Xml.Serialization;
+using System.CodeDom.Compiler;
+
+namespace AtomicMapper.Droid
+{
+  public partial class Resource
+  {
+    public partial class Style
+    {
+      static Style()
+      {
+        global::Android.Runtime.ResourceIdManager.UpdateIdValues();
+      }
+
+      private Style()
+      {
+      }
+    }
+  }
+}
