@@ -70,11 +70,12 @@ namespace Xamarin.Forms.Platform.Android
 {
     public class FormsAppCompatActivity : global::Android.App.Activity
     {
-        // The stand-in device has no renderer: the application is made current and its pages
-        // are read from Application.Current.
+        // The stand-in device has no renderer: the application is made current, its pages are
+        // read from Application.Current, and the root page takes alerts as a shown page does.
         public void LoadApplication(Application application)
         {
             Application.Current = application;
+            ((IVisualElementController)application.MainPage).IsPlatformEnabled = true;
         }
     }
 }

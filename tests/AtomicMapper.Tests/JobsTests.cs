@@ -17,6 +17,15 @@ namespace AtomicMapper.Tests
             return JsonConvert.SerializeObject(s);
         }
 
+        const string Square = "50,19\n50,19.0028\n50.0018,19.0028\n50.0018,19";
+
+        static MainPage WithArea(NavigationPage nav, string corners)
+        {
+            var root = (MainPage)nav.CurrentPage;
+            root.FindByName<Editor>("eArea").Text = corners;
+            return root;
+        }
+
         static PageEdit OpenSettings(NavigationPage nav)
         {
             Phone.Tool(nav.CurrentPage, "Settings");
@@ -98,6 +107,94 @@ namespace AtomicMapper.Tests
             Assert.Null(NavigationExtensions.Shown);
             Assert.Equal("DJI Air 2s copy", edit.Title);
             Assert.Equal("DJI Air 2s copy", edit.FindByName<EntryCell>("eName").Text);
+        }
+    
+        [Fact]
+        public void InfoShowsTheFlight()
+        {
+            Phone.Tool(WithArea(Phone.Start(), Square), "Info");
+            var info = Assert.IsType<Info>(NavigationExtensions.Shown);
+            Assert.Equal("1.23 cm", info.FindByName<Label>("infoGSD").Text);
+            Assert.Equal("39865 m2", info.FindByName<Label>("infoArea").Text);
+            Assert.True(int.Parse(info.FindByName<Label>("infoPhotos").Text) > 0);
+            Assert.NotEqual(Color.Red, info.FindByName<Label>("infoMaxSpeed").TextColor);
+            Phone.Tap(info, "btnOK");
+            Assert.Null(NavigationExtensions.Shown);
+
+            var s = new Set();
+            s.settings.Add(new MySettings { speed = 5 });
+            Phone.Tool(WithArea(Phone.Start(JsonConvert.SerializeObject(s)), Square), "Info");
+            info = (Info)NavigationExtensions.Shown;
+            Assert.Equal(Color.Red, info.FindByName<Label>("infoMaxSpeed").TextColor);
+            Phone.Tap(info, "btnOK");
+        }
+
+        [Fact]
+        public void SaveWritesTheMission()
+        {
+            string file = Path.Combine(Phone.Root, "Download/m1.csv");
+            File.Delete(file);
+            File.Delete(Path.Combine(Phone.Root, "Download/m2.bin"));
+            var root = WithArea(Phone.Start(), Square);
+            bool overwrite = false;
+            int alerts = 0;
+            MessagingCenter.Subscribe<Page, Xamarin.Forms.Internals.AlertArguments>(this, Page.AlertSignalName, (p, a) => { alerts++; a.SetResult(overwrite); });
+            try
+            {
+                SimplePopup Save(string name)
+                {
+                    Phone.Tool(root, "Save");
+                    var popup = Assert.IsType<SimplePopup>(NavigationExtensions.Shown);
+                    Phone.Tap(popup, "btnDownloaddir");
+                    popup.FindByName<Entry>("eName").Text = name;
+                    return popup;
+                }
+
+                Phone.Tap(Save("m1"), "btnSaveCSV");
+                Assert.Null(NavigationExtensions.Shown);
+                string[] lines = File.ReadAllLines(file);
+                Assert.StartsWith("latitude,longitude,altitude(m),heading(deg),", lines[0]);
+                Assert.EndsWith(",photo_timeinterval,photo_distinterval", lines[0]);
+                Assert.True(lines.Length > 5);
+                Assert.All(lines, l => Assert.Equal(46, l.Split(',').Length));
+                Assert.StartsWith("50.", lines[1]);
+                Assert.Contains("Media scanned: " + file, Phone.Output.ToString());
+
+                File.WriteAllText(file, "old");
+                var again = Save("m1");
+                Phone.Tap(again, "btnSaveCSV");
+                Assert.Equal(1, alerts);
+                Assert.Same(again, NavigationExtensions.Shown);
+                Assert.Equal("old", File.ReadAllText(file));
+                overwrite = true;
+                Phone.Tap(again, "btnSaveCSV");
+                Assert.Null(NavigationExtensions.Shown);
+                Assert.Equal(lines, File.ReadAllLines(file));
+
+                var bin = Save("m2");
+                bin.FindByName<RadioButton>("rbBin").IsChecked = true;
+                Phone.Tap(bin, "btnSaveCSV");
+                Assert.Null(NavigationExtensions.Shown);
+                Assert.False(File.Exists(Path.Combine(Phone.Root, "Download/m2.bin")));
+                Assert.Contains("Toast: Only CSV missions can be saved", Phone.Output.ToString());
+            }
+            finally
+            {
+                MessagingCenter.Unsubscribe<Page, Xamarin.Forms.Internals.AlertArguments>(this, Page.AlertSignalName);
+            }
+        }
+
+        [Fact]
+        public void AWrongAreaIsRefused()
+        {
+            var root = WithArea(Phone.Start(), "50,19\n50,19.0028");
+            Phone.Tool(root, "Info");
+            Assert.Contains("Toast: Wrong area", Phone.Output.ToString());
+            Assert.Null(NavigationExtensions.Shown);
+
+            WithArea((NavigationPage)Application.Current.MainPage, Square + "\n50;19");
+            Phone.Tool(root, "Save");
+            Assert.Null(NavigationExtensions.Shown);
         }
     }
 }
