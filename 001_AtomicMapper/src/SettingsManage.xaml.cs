@@ -12,7 +12,7 @@ namespace AtomicMapper
     {
         /// <summary>
         /// A separate collection built from d.settings, so a change to one shows in the other only
-        /// if made to both, as Copy does.
+        /// if made to both, as Copy and Delete do.
         /// </summary>
         ObservableCollection<MySettings> coll1;
         Set d;
@@ -57,6 +57,15 @@ namespace AtomicMapper
                     // necessarily the selected object.
                     var item = coll1.First(x => x.name == selItem.name);
                     coll1.Remove(item);
+                    d.settings.Remove(item);
+                    // With the default gone, the first one left becomes the default and the list
+                    // redraws as Load does.
+                    if (d.checkDefaultSet())
+                    {
+                        d.setDefault(d.settings[0]);
+                        coll1 = new ObservableCollection<MySettings>(d.settings);
+                        lvSettings.ItemsSource = coll1;
+                    }
                     // Clearing the selection means another Delete needs a fresh pick.
                     lvSettings.SelectedItem = null;
                 }
@@ -92,6 +101,7 @@ namespace AtomicMapper
                 n.gimbal = sel.gimbal;
                 n.noPhotos = sel.noPhotos;
                 n.mode4 = sel.mode4;
+                n.mode5 = sel.mode5;
                 n.imgWidth = sel.imgWidth;
                 n.imgHeight = sel.imgHeight;
                 n.cameraFocal = sel.cameraFocal;

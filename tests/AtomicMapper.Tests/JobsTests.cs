@@ -110,6 +110,41 @@ namespace AtomicMapper.Tests
         }
     
         [Fact]
+        public void ManageKeepsTheProfilesInStep()
+        {
+            var s = new Set();
+            s.settings.Add(new MySettings { name = "A", mode5 = 0 });
+            s.settings.Add(new MySettings { name = "B", isDefault = false });
+            var edit = OpenSettings(Phone.Start(JsonConvert.SerializeObject(s)));
+            Phone.Tap(edit, "btnManage");
+            var popup = (SettingsManage)NavigationExtensions.Shown;
+            var list = popup.FindByName<ListView>("lvSettings");
+            void Pick(string name) => list.SelectedItem = list.ItemsSource.Cast<MySettings>().First(x => x.name == name);
+
+            Phone.Tap(popup, "btnSDelete");
+            Assert.Contains("Toast: Select a setting to remove", Phone.Output.ToString());
+            Pick("A");
+            Phone.Tap(popup, "btnSCopy");
+            Pick("B");
+            Phone.Tap(popup, "btnSDelete");
+            Pick("A");
+            Phone.Tap(popup, "btnSDelete");
+            Pick("A copy");
+            Phone.Tap(popup, "btnSDelete");
+            Assert.Contains("Toast: You can't remove the last setting", Phone.Output.ToString());
+            Assert.Equal(new[] { "A copy" }, list.ItemsSource.Cast<MySettings>().Select(x => x.name));
+            Phone.Tap(popup, "btnSCancel");
+
+            // the copy took the default and its route mode "3 Adv. time based, 4 WP"
+            Assert.Equal("A copy", edit.Title);
+            Assert.Equal(2, edit.FindByName<Picker>("pickerMode").SelectedIndex);
+            Phone.Tap(edit, "btnEditOK");
+            var saved = JsonConvert.DeserializeObject<Set>(File.ReadAllText(Phone.SettingsFile));
+            Assert.Equal(new[] { "A copy" }, saved.settings.Select(x => x.name));
+            Assert.Equal(0, saved.d.mode5);
+        }
+
+        [Fact]
         public void InfoShowsTheFlight()
         {
             Phone.Tool(WithArea(Phone.Start(), Square), "Info");
