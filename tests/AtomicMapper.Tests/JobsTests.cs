@@ -167,10 +167,10 @@ namespace AtomicMapper.Tests
         [Fact]
         public void SaveWritesTheMission()
         {
+            var root = WithArea(Phone.Start(), Square);
             string file = Path.Combine(Phone.Root, "Download/m1.csv");
             File.Delete(file);
             File.Delete(Path.Combine(Phone.Root, "Download/m2.bin"));
-            var root = WithArea(Phone.Start(), Square);
             bool overwrite = false;
             int alerts = 0;
             MessagingCenter.Subscribe<Page, Xamarin.Forms.Internals.AlertArguments>(this, Page.AlertSignalName, (p, a) => { alerts++; a.SetResult(overwrite); });
