@@ -144,7 +144,7 @@ namespace AtomicMapper
         public void OnButtonDirClicked(object sender, System.EventArgs args)
         {
             PathList result = (PathList)listview1.SelectedItem;
-            if (Directory.Exists(result.path))
+            if (Directory.Exists(result?.path))
             {
                 try { DirChange(result.path); }
                 catch { }

@@ -197,6 +197,8 @@ namespace AtomicMapper.Tests
 
                 File.WriteAllText(file, "old");
                 var again = Save("m1");
+                again.OnButtonDirClicked(null, System.EventArgs.Empty);
+                Assert.EndsWith("Download", again.FindByName<Label>("lbl1").Text);
                 Phone.Tap(again, "btnSaveCSV");
                 Assert.Equal(1, alerts);
                 Assert.Same(again, NavigationExtensions.Shown);
