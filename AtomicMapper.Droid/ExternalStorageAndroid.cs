@@ -13,9 +13,9 @@ namespace AtomicMapper.Droid
         /// <summary>
         /// 1: the Download folder; 2: the shared storage root that app-relative paths go under.
         /// </summary>
-        public string GetFullPath(int filename)
+        public string GetFullPath(int folder)
         {
-            if (filename == 1)
+            if (folder == 1)
                 return Android.OS.Environment.GetExternalStoragePublicDirectory(Android.OS.Environment.DirectoryDownloads).AbsolutePath;
             return GetPath();
         }

@@ -6,7 +6,7 @@ namespace AtomicMapper
     public interface IExternalStorage
     {
         string GetPath();
-        string GetFullPath(int filename);
+        string GetFullPath(int folder);
         void Mediawrite();
     }
 }

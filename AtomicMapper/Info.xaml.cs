@@ -25,11 +25,11 @@ namespace AtomicMapper
             // Ground distance the drone may travel between two photos while keeping the vertical
             // overlap: image ground height times the non-overlapping fraction, e.g. 60 m with 0.8
             // overlap gives 12 m.
-            double maxx = (i.groundHeight* (1 - i.vertoverlap));
+            double maxDist = (i.groundHeight* (1 - i.vertoverlap));
             // Dividing that distance by photoinv gives the speed limit, e.g. 12 m / 2 = 6.00 m/s.
-            infoMaxSpeed.Text = (maxx*(1/i.photoinv)).ToString("f2")+ " m/s";
+            infoMaxSpeed.Text = (maxDist*(1/i.photoinv)).ToString("f2")+ " m/s";
             // Only a speed above the limit turns the label red; equal passes.
-            if (i.speed > maxx * (1 / i.photoinv)) {
+            if (i.speed > maxDist * (1 / i.photoinv)) {
                 infoMaxSpeed.TextColor = Color.Red;
             }
         }

@@ -11,18 +11,18 @@ namespace AtomicMapper
     public partial class SettingsManage : Popup
     {
         /// <summary>
-        /// A separate collection built from d.settings, so a change to one shows in the other only
-        /// if made to both, as Copy and Delete do.
+        /// A separate collection built from set.settings, so a change to one shows in the other
+        /// only if made to both, as Copy and Delete do.
         /// </summary>
-        ObservableCollection<MySettings> coll1;
-        Set d;
-        public SettingsManage(Set d)
+        ObservableCollection<MySettings> profiles;
+        Set set;
+        public SettingsManage(Set set)
         {
-            coll1 = new ObservableCollection<MySettings>(d.settings);
-            this.d = d;
+            profiles = new ObservableCollection<MySettings>(set.settings);
+            this.set = set;
             InitializeComponent();
 
-            lvSettings.ItemsSource = coll1;
+            lvSettings.ItemsSource = profiles;
         }
         public void OnButtonSCancelClicked(object sender, EventArgs args)
         {
@@ -36,11 +36,11 @@ namespace AtomicMapper
             }
             else
             {
-                d.setDefault(lvSettings.SelectedItem as MySettings);
+                set.setDefault(lvSettings.SelectedItem as MySettings);
                 // Rebuilding the collection and resetting ItemsSource makes the list redraw, so
                 // the orange highlight moves to the new default.
-                coll1 = new ObservableCollection<MySettings>(d.settings);
-                lvSettings.ItemsSource = coll1;
+                profiles = new ObservableCollection<MySettings>(set.settings);
+                lvSettings.ItemsSource = profiles;
             }
         }
         public void OnButtonSDeleteClicked(object sender, EventArgs args)
@@ -50,21 +50,21 @@ namespace AtomicMapper
             else
             {
                 // at least one setting has to be left at all times
-                if (coll1.Count > 1)
+                if (profiles.Count > 1)
                 {
                     var selItem = (MySettings)lvSettings.SelectedItem;
                     // Matches by name, so with duplicate names the first match is removed, not
                     // necessarily the selected object.
-                    var item = coll1.First(x => x.name == selItem.name);
-                    coll1.Remove(item);
-                    d.settings.Remove(item);
+                    var item = profiles.First(x => x.name == selItem.name);
+                    profiles.Remove(item);
+                    set.settings.Remove(item);
                     // With the default gone, the first one left becomes the default and the list
                     // redraws as Load does.
-                    if (d.checkDefaultSet())
+                    if (set.checkDefaultSet())
                     {
-                        d.setDefault(d.settings[0]);
-                        coll1 = new ObservableCollection<MySettings>(d.settings);
-                        lvSettings.ItemsSource = coll1;
+                        set.setDefault(set.settings[0]);
+                        profiles = new ObservableCollection<MySettings>(set.settings);
+                        lvSettings.ItemsSource = profiles;
                     }
                     // Clearing the selection means another Delete needs a fresh pick.
                     lvSettings.SelectedItem = null;
@@ -83,7 +83,7 @@ namespace AtomicMapper
                 int num = 1;
                 // Suffixes accumulate rather than replace: with "A copy" and "A copy1" taken, the
                 // next try is "A copy12", not "A copy2". The loop stops at the first unused name.
-                while (coll1.Any(x => x.name == newname))
+                while (profiles.Any(x => x.name == newname))
                 {
                     newname += num.ToString();
                     num++;
@@ -112,8 +112,8 @@ namespace AtomicMapper
                 n.isDefault = false;
                 n.showPoints = false;
 
-                coll1.Add(n);
-                d.settings.Add(n);
+                profiles.Add(n);
+                set.settings.Add(n);
             }
             else
                 CrossToast.Current.Show("Select a setting to copy", false);

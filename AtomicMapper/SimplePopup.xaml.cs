@@ -13,7 +13,7 @@ namespace AtomicMapper
     public partial class SimplePopup : Xamarin.CommunityToolkit.UI.Views.Popup
     {
 
-        readonly ObservableCollection<PathList> coll1;
+        readonly ObservableCollection<PathList> entries;
         string[] dirlist;
         string currDir;
         bool binary;
@@ -25,8 +25,8 @@ namespace AtomicMapper
             // The named controls exist only after InitializeComponent, so the list setup below
             // must follow it.
             InitializeComponent();
-            coll1 = new ObservableCollection<PathList>();
-            listview1.ItemsSource = coll1;
+            entries = new ObservableCollection<PathList>();
+            listview1.ItemsSource = entries;
 
             listview1.ItemSelected += (sender, e) => //handle the item selected
             {
@@ -55,7 +55,7 @@ namespace AtomicMapper
 
         public void DirChange(string dir)
         {     // update listview1 with current directory files and directories
-            coll1.Clear();
+            entries.Clear();
             lbl1.Text = dir;
             currDir = dir;
             // add the parent directory '..'            
@@ -66,7 +66,7 @@ namespace AtomicMapper
                 // caught, so no ".." entry is shown.
                 if (Directory.Exists(Directory.GetParent(dir).ToString()))
                 {
-                    coll1.Add(new PathList { path = di.ToString(), isDir = true, name = "[ .. ]" });
+                    entries.Add(new PathList { path = di.ToString(), isDir = true, name = "[ .. ]" });
                 }
             }
             catch (Exception) { } //OS doesn't allow access at this directory
@@ -82,7 +82,7 @@ namespace AtomicMapper
                     // Trailing separators are trimmed first, because GetFileName returns an empty
                     // string for a path ending in one.
                     string name = Path.GetFileName(Path.GetFullPath(d).TrimEnd(Path.DirectorySeparatorChar));
-                    coll1.Add(new PathList { path = d, isDir = true, name = "[ " + name + " ]", color = "Black" });
+                    entries.Add(new PathList { path = d, isDir = true, name = "[ " + name + " ]", color = "Black" });
                 }
             }
             catch (Exception) { } //OS doesn't allow access at this directory
@@ -94,7 +94,7 @@ namespace AtomicMapper
             foreach (string f in files)
             {
                 string name = Path.GetFileName(f);
-                coll1.Add(new PathList { path = f, isDir = false, name = name, color = "Black" });
+                entries.Add(new PathList { path = f, isDir = false, name = name, color = "Black" });
             }
         }
 
