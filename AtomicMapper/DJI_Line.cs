@@ -81,7 +81,7 @@ namespace AtomicMapper {
             string sz = "," + altitude.ToString(nfi);
             sz += "," + heading.ToString(nfi);
             // The curve size column is always 0.2; curvesize is not read.
-            sz += "," + "0.2";
+            sz += ",0.2";
             sz += "," + rotation.ToString(nfi);
             sz += "," + gimbalmode.ToString(nfi);
             sz += "," + gimbalpitch.ToString(nfi);
@@ -93,7 +93,7 @@ namespace AtomicMapper {
             // action pairs in all.
             for (int i = 2; i < 16; i++) {
                 sz += ",-1";
-                sz += "," + "0";
+                sz += ",0";
             }
 
             // altmode and poi_altmode are written as plain integers, not as booleans.

@@ -122,7 +122,6 @@ namespace AtomicMapper
             double sensorWidth; double sensorHeight; double cameraFocal;
             int gimbal; int rolling; int imgWidth; int imgHeight;
             string name = "";
-            bool tsh; 
 
 
             // Every field is checked, even after one fails, so all bad fields turn red in a single
@@ -244,9 +243,6 @@ namespace AtomicMapper
             }
 
 
-            tsh = eShowPoints.On;
-
-
              // Nothing is written to tsettings unless every field and the name are valid, so a
              // failed save never leaves a half-updated profile.
              if(ok)
@@ -264,7 +260,7 @@ namespace AtomicMapper
                 tsettings.sensorWidth = sensorWidth;
                 tsettings.sensorHeight = sensorHeight;
                 tsettings.rolling = rolling;
-                tsettings.showPoints = tsh;
+                tsettings.showPoints = eShowPoints.On;
                 // The slider gives a double in the range 0–50, and the buffer is stored as a
                 // rounded int. For example, 12.6 becomes 13. Math.Round rounds halves to even, so
                 // 12.5 becomes 12. The label uses the same rounding, so it matches the value that

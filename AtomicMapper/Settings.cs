@@ -32,10 +32,7 @@ namespace AtomicMapper {
             get {
                 return settings.FirstOrDefault(x => x.isDefault == true);
             }
-            set {
-                MySettings item = value;
-                MySettings i = settings.FirstOrDefault(x => x.isDefault == true);
-            }
+            set { }
         }
 
         /// <summary>

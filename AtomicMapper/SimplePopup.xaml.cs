@@ -123,12 +123,12 @@ namespace AtomicMapper
         {
             try
             {
-                string LitchiPath = DependencyService.Get<IExternalStorage>().GetFullPath(2);
-                string dir2 = "Android/data/com.aryuthere.visionplus/files/missions";
+                string root = DependencyService.Get<IExternalStorage>().GetFullPath(2);
+                string missions = "Android/data/com.aryuthere.visionplus/files/missions";
 
                 // The mission folder is a relative path appended under the storage root returned
                 // above.
-                string dir = Path.Combine(LitchiPath, dir2);
+                string dir = Path.Combine(root, missions);
                 if (Directory.Exists(dir))
                 {
                     DirChange(dir);
@@ -153,8 +153,8 @@ namespace AtomicMapper
 
         public async Task ask(string fname)
         {
-            bool answer2 = await Application.Current.MainPage.DisplayAlert("File exists", "Overwrite file?", "Yes", "No");
-            if (answer2.Equals(true)) { Dismiss(fname); }
+            bool answer = await Application.Current.MainPage.DisplayAlert("File exists", "Overwrite file?", "Yes", "No");
+            if (answer) { Dismiss(fname); }
         }
 
         public void OnButtonSaveCSVClicked(object sender, System.EventArgs args)
